@@ -156,6 +156,10 @@ namespace RenlaTo.Commands.UIAutomation.Tests
 
             Assert.Equal(new[] { "keybd_event 16 0 0x0000", "keybd_event 65 0 0x0000", "keybd_event 65 0 0x0002", "keybd_event 16 0 0x0002" },
                 File.ReadAllLines(log));
+
+            // A key that isn't known fails the action instead of escaping after it has returned.
+            keys.Rows.Add("NoSuchKey", "Key Press");
+            await Assert.ThrowsAsync<ArgumentException>(() => Perform(Name, DesktopAction.SendKey, keys, "Yes", "No"));
         }
 
         [Fact]

@@ -121,7 +121,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
                     BrowserScrollElement(element);
                     break;
                 case DesktopExecutionHelper.DesktopAction.SendKey:
-                    BrowserSendKey(element, engine, (DataTable)inputs[0], (string)inputs[1], (string)inputs[2]);
+                    await BrowserSendKey(element, engine, (DataTable)inputs[0], (string)inputs[1], (string)inputs[2]);
                     break;
                 case DesktopExecutionHelper.DesktopAction.SetCheckBoxElementToggleState:
                     BrowserSetCheckBoxElementToggleState(element, (string)inputs[0]);
@@ -401,7 +401,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
             NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ScrollToWebElement, webElement, _timeout, _engine, _browserProcess, out NativeResponse response);
         }
 
-        private static async void BrowserSendKey(WebElement webElement, Core.Interfaces.IAutomationEngineInstance engine, DataTable keyActions, string keyUpDefault, string clickOption)
+        private static async Task BrowserSendKey(WebElement webElement, Core.Interfaces.IAutomationEngineInstance engine, DataTable keyActions, string keyUpDefault, string clickOption)
         {
             if (clickOption == "Yes")
                 BrowserManualClickElement(webElement);
