@@ -175,11 +175,11 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
 
             if (inputType == "Simulated Input")
             {
-                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ClearInnerTextCode, webElement, _timeout, _engine, _browserProcess, out NativeResponse responseC);
+                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ClearInnerTextCode, webElement, _timeout, _engine, _browserProcess, out _);
             }
             else
             {
-                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateClick, webElement, _timeout, _engine, _browserProcess, out NativeResponse response);
+                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateClick, webElement, _timeout, _engine, _browserProcess, out _);
                 // Gives the simulated click time to move focus to the element before keystrokes
                 // are sent to the foreground window.
                 Thread.Sleep(100);
@@ -222,7 +222,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
                     {
                         // The remaining time until the deadline is truncated to whole seconds, so
                         // 4.7 s left becomes a timeout of 4.
-                        NativeRequest.ProcessRequest(NativeRequest.RequestMethod.NavigateToPageDownloadShelf, new WebElement(), (int)(timeToEnd - DateTime.Now).TotalSeconds, _engine, newProcess, out NativeResponse responseA);
+                        NativeRequest.ProcessRequest(NativeRequest.RequestMethod.NavigateToPageDownloadShelf, new WebElement(), (int)(timeToEnd - DateTime.Now).TotalSeconds, _engine, newProcess, out _);
                     }
 
                     return newProcess;
@@ -379,7 +379,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
         {
             if(hoverType == "Simulate Hover")
             {
-                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateHover, webElement, _timeout, _engine, _browserProcess, out NativeResponse responseA);
+                NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateHover, webElement, _timeout, _engine, _browserProcess, out _);
             }
             else
             {
@@ -398,7 +398,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
 
         private static void BrowserScrollElement(WebElement webElement)
         {
-            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ScrollToWebElement, webElement, _timeout, _engine, _browserProcess, out NativeResponse response);
+            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ScrollToWebElement, webElement, _timeout, _engine, _browserProcess, out _);
         }
 
         private static async Task BrowserSendKey(WebElement webElement, Core.Interfaces.IAutomationEngineInstance engine, DataTable keyActions, string keyUpDefault, string clickOption)
@@ -408,7 +408,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
 
             // The simulated click is sent even when the manual click has already been made, so the
             // element has focus before the key actions are sent.
-            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateClick, webElement, _timeout, _engine, _browserProcess, out NativeResponse response);
+            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SimulateClick, webElement, _timeout, _engine, _browserProcess, out _);
 
             await User32InputFunctions.SendKeys(engine, keyActions, keyUpDefault);
         }
@@ -416,14 +416,14 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
         private static void BrowserSetCheckBoxElementToggleState(WebElement webElement, string toggleType)
         {
             webElement.SelectionRules = toggleType;
-            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ApplyToggleState, webElement, _timeout, _engine, _browserProcess, out NativeResponse responseB);
+            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.ApplyToggleState, webElement, _timeout, _engine, _browserProcess, out _);
         }
 
         private static void BrowserSetDropdownOption(WebElement webElement, string selectionType, object selectionValue)
         {
             webElement.Value = selectionValue.ToString();
             webElement.SelectionRules = selectionType;
-            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SetDropdownOption, webElement, _timeout, _engine, _browserProcess, out NativeResponse response);
+            NativeRequest.ProcessRequest(NativeRequest.RequestMethod.SetDropdownOption, webElement, _timeout, _engine, _browserProcess, out _);
         }
 
         private static void BrowserSetSecureText(WebElement webElement, SecureString secureText, string inputType, string enableInterpolatedHotkeys,
@@ -462,7 +462,7 @@ namespace RenlaTo.Commands.UIAutomation.Library.NativeBrowser
             webElement.Value = inputData;
             // The clear option travels in SelectionRules with the request.
             webElement.SelectionRules = clearOption;
-            NativeRequest.ProcessRequest(method, webElement, _timeout, _engine, _browserProcess, out NativeResponse responseA);
+            NativeRequest.ProcessRequest(method, webElement, _timeout, _engine, _browserProcess, out _);
 
             if (inputType == "Manual Input")
             {
